@@ -1,0 +1,32 @@
+using UnityEngine;
+using System.Collections;
+
+public class Lantern : MonoBehaviour {
+
+	public ParticleSystem particleEffect;
+	bool flag = false;
+
+	void Start(){
+		if(particleEffect != null){
+			particleEffect.Stop ();
+		}
+	}
+
+	IEnumerator stopParticles(){
+		yield return new WaitForSeconds (2f);
+		particleEffect.Stop ();
+		flag = false;
+	}
+
+	void OnCollisionEnter2D(Collision2D other){
+		if (other.gameObject.tag == "PlayerBody" || other.gameObject.tag == "Wheel") {
+			// The flag blocks replays until the coroutine stops the particles two seconds later.
+			if (!flag && particleEffect != null) {
+				particleEffect.Play ();
+				GetComponent<AudioSource> ().Play ();
+				StartCoroutine (stopParticles ());
+				flag = true;
+			}
+		}
+	}
+}
