@@ -6,10 +6,13 @@ using Xunit;
 public class RuleTests : GameTest
 {
 	[Fact]
-	public void UnsetCarIsTheFirstAndANumberOutOfRangePlacesNoCarNorAd ()
+	public void UnsetCarIsTheFirstOldCarIsLoadedByNameAndANumberOutOfRangePlacesNoCarNorAd ()
 	{
 		Play ("");
 		Assert.NotNull (Find ("HelloKitty(Clone)"));
+		Fresh ();
+		Program.Start ("--old-car", "Red");
+		Assert.NotNull (Find ("RedCar(Clone)"));
 		Fresh ();
 		Program.Start ("--car", "12");
 		Assert.Null (GameObject.FindGameObjectWithTag ("PlayerBody"));
