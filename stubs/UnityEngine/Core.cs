@@ -50,7 +50,7 @@ namespace UnityEngine
 			}
 			copy.transform.SetParent (parent, false);
 			map [source] = copy;
-			foreach (Transform child in source.transform.kids) {
+			foreach (Transform child in source.children) {
 				Clone (child.gameObject, copy.transform, map);
 			}
 			return copy;
@@ -62,7 +62,7 @@ namespace UnityEngine
 		{
 			for (Type t = from.GetType (); t != typeof (Component); t = t.BaseType) {
 				foreach (var f in t.GetFields (System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly)) {
-					if ((f.IsPublic || t.Assembly == typeof (Object).Assembly)) {
+					if (f.IsPublic || t.Assembly == typeof (Object).Assembly) {
 						f.SetValue (to, Remap (f.GetValue (from), map));
 					}
 				}
@@ -155,7 +155,7 @@ namespace UnityEngine
 			if (!activeInHierarchy) {
 				return new T[0];
 			}
-			return comps.OfType<T> ().Concat (transform.kids.SelectMany (k => k.gameObject.GetComponentsInChildren<T> ())).ToArray ();
+			return comps.OfType<T> ().Concat (children.SelectMany (k => k.gameObject.GetComponentsInChildren<T> ())).ToArray ();
 		}
 
 		public T GetComponentInParent<T> ()
@@ -218,24 +218,22 @@ namespace UnityEngine
 	public class Transform : Component
 	{
 		public Vector3 localPosition, eulerAngles, localScale = Vector3.one;
-		Transform parentTransform { get { return gameObject.parent; } set { gameObject.parent = value; } }
-		internal List<Transform> kids { get { return gameObject.children; } }
 
-		public Transform parent { get { return parentTransform; } }
-		public int childCount { get { return kids.Count; } }
-		public Transform GetChild (int index) { return kids [index]; }
+		public Transform parent { get { return gameObject.parent; } }
+		public int childCount { get { return gameObject.children.Count; } }
+		public Transform GetChild (int index) { return gameObject.children [index]; }
 
 		public Vector3 position {
-			get { return parentTransform == null ? localPosition : parentTransform.position + localPosition; }
-			set { localPosition = parentTransform == null ? value : value - parentTransform.position; }
+			get { return parent == null ? localPosition : parent.position + localPosition; }
+			set { localPosition = parent == null ? value : value - parent.position; }
 		}
 
 		public void SetParent (Transform newParent, bool worldPositionStays = true)
 		{
 			Vector3 world = position;
-			parentTransform?.kids.Remove (this);
-			parentTransform = newParent;
-			newParent?.kids.Add (this);
+			parent?.gameObject.children.Remove (this);
+			gameObject.parent = newParent;
+			newParent?.gameObject.children.Add (this);
 			if (worldPositionStays) {
 				position = world;
 			}

@@ -167,7 +167,7 @@ namespace UnityEngine
 			foreach (Component c in g.comps.ToArray ()) {
 				Wake (c);
 			}
-			foreach (Transform child in g.transform.kids.ToArray ()) {
+			foreach (Transform child in g.children.ToArray ()) {
 				WakeTree (child.gameObject);
 			}
 		}
@@ -183,7 +183,7 @@ namespace UnityEngine
 				return;
 			}
 			if (o is GameObject g) {
-				foreach (Transform child in g.transform.kids.ToArray ()) {
+				foreach (Transform child in g.children.ToArray ()) {
 					Kill (child.gameObject);
 				}
 				g.transform.SetParent (null);
