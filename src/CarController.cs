@@ -117,20 +117,20 @@ public class CarController : MonoBehaviour
 			// out.
 			thisRigidBody.centerOfMass = (new Vector3 (centerOfMass.transform.localPosition.x - tx * 0.4f, centerOfMass.transform.localPosition.y,
 								centerOfMass.transform.localPosition.z));
-			thisRigidBody.AddForceAtPosition (new Vector2 (0, 1 * (tx / 20) * 0.015f), new Vector2 (centerOfMass.transform.localPosition.x, 0), ForceMode2D.Impulse);
+			thisRigidBody.AddForceAtPosition (new Vector2 (0, 1 * (tx / 20) * 0.015f), transform.TransformPoint (new Vector2 (centerOfMass.transform.localPosition.x, 0)), ForceMode2D.Impulse);
 			thisRigidBody.angularVelocity = Mathf.Lerp (thisRigidBody.angularVelocity, thisRigidBody.angularVelocity * tx, Time.deltaTime * 3);
 		} else {
 			if (canJump) {
 				thisRigidBody.centerOfMass = (new Vector3(centerOfMass.transform.localPosition.x - tx, centerOfMass.transform.localPosition.y,
 									centerOfMass.transform.localPosition.z));
-				thisRigidBody.AddForceAtPosition(new Vector2(0, 1 * (tx / 60) * 0.1f), new Vector2(centerOfMass.transform.localPosition.x, 0), ForceMode2D.Impulse);
+				thisRigidBody.AddForceAtPosition(new Vector2(0, 1 * (tx / 60) * 0.1f), transform.TransformPoint(new Vector2(centerOfMass.transform.localPosition.x, 0)), ForceMode2D.Impulse);
 				thisRigidBody.angularVelocity = Mathf.Lerp ( thisRigidBody.angularVelocity, thisRigidBody.angularVelocity * tx, Time.deltaTime * 3);
 			} else {
 				thisRigidBody.centerOfMass = (new Vector3(centerOfMass.transform.localPosition.x - tx, centerOfMass.transform.localPosition.y,
 									centerOfMass.transform.localPosition.z));
 				// Same as the jumping branch but applied as a continuous force, so much weaker
 				// than the impulse.
-				thisRigidBody.AddForceAtPosition(new Vector2(0, 1 * (tx / 60) * 0.1f), new Vector2(centerOfMass.transform.localPosition.x, 0), ForceMode2D.Force);
+				thisRigidBody.AddForceAtPosition(new Vector2(0, 1 * (tx / 60) * 0.1f), transform.TransformPoint(new Vector2(centerOfMass.transform.localPosition.x, 0)), ForceMode2D.Force);
 				thisRigidBody.angularVelocity = Mathf.Lerp ( thisRigidBody.angularVelocity, thisRigidBody.angularVelocity * tx, Time.deltaTime * 3);
 			}
 		}

@@ -23,12 +23,11 @@ public class CoinManager : MonoBehaviour
     }
 
     public  void CoinCollected(Vector2 pos, string tag) {
-        // Viewport coordinates run 0 to 1, so the UI coin starts near the canvas anchor rather
-        // than at the coin's screen spot.
-        var screenPos = Camera.main.WorldToViewportPoint(pos);
+        // The UI coin starts at the coin's screen spot.
+        var screenPos = Camera.main.WorldToScreenPoint(pos);
         GameObject coinUI = Instantiate(Resources.Load("Coins/" + tag + "UI")) as GameObject;
         coinUI.transform.SetParent(canvas.transform, false);
-        coinUI.GetComponent<RectTransform>().anchoredPosition = screenPos;
+        coinUI.transform.position = screenPos;
         Vector3 v = new Vector3(0.5f, 0.5f, 1);
         if(SoundManager.instance != null) {
             SoundManager.instance.PlayCoinSound();

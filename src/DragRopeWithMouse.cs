@@ -9,18 +9,18 @@ public class DragRopeWithMouse : MonoBehaviour
 
     private void Start()
     {
-        // Lookup and caching happen only when no rope was assigned beforehand.
+        // The lookup happens only when no rope was assigned beforehand.
         if (!rope)
         {
             rope = GetComponent<Rope>();
-            if (rope)
-            {
-                // Cache the first segment of the rope.
-                firstSegment = rope.transform.GetChild(0);
+        }
+        if (rope)
+        {
+            // Cache the first segment of the rope.
+            firstSegment = rope.transform.GetChild(0);
 
-                // Make sure the first segment is kinematic for movement via script (not via forces).
-                firstSegment.GetComponent<Rigidbody2D>().isKinematic = true;
-            }
+            // Make sure the first segment is kinematic for movement via script (not via forces).
+            firstSegment.GetComponent<Rigidbody2D>().isKinematic = true;
         }
     }
 

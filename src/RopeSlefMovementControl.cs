@@ -14,14 +14,14 @@ public class RopeSlefMovementControl : MonoBehaviour
         if (!rope)
         {
             rope = GetComponent<Rope>();
-            if (rope)
-            {
-                // Cache the first segment of the rope.
-                firstSegment = rope.transform.GetChild(0);
+        }
+        if (rope)
+        {
+            // Cache the first segment of the rope.
+            firstSegment = rope.transform.GetChild(0);
 
-                // Make sure the first segment is kinematic for movement via script (not via forces).
-                firstSegment.GetComponent<Rigidbody2D>().isKinematic = true;
-            }
+            // Make sure the first segment is kinematic for movement via script (not via forces).
+            firstSegment.GetComponent<Rigidbody2D>().isKinematic = true;
         }
     }
 

@@ -47,7 +47,7 @@ public class SmoothFollow2D : MonoBehaviour
 		{
 			// A magnitude is never negative, so this branch always runs: the target z is the more
 			// distant of -speed and the minimum zoom.
-			targetSpeed = Mathf.Min (-targetBody.velocity.magnitude, -minZoom * zoomFacor);
+			targetSpeed = Mathf.Min (-targetSpeed, -minZoom * zoomFacor);
 		} 
 		else
 		{

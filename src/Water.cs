@@ -21,9 +21,8 @@ public class Water : MonoBehaviour {
 			waterParticles.Stop ();
 		}
 
-		// Finds the first object tagged Wheel, and its spin drives the spray, which may not be the
-		// wheel in the water.
-		wheel = GameObject.FindGameObjectWithTag ("Wheel").GetComponent<Rigidbody2D> ();
+		// The drive wheel's spin drives the spray.
+		wheel = GameObject.Find ("Drive_Wheel").GetComponent<Rigidbody2D> ();
 	}
 
 	void OnTriggerEnter2D(Collider2D other)

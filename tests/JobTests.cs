@@ -39,6 +39,13 @@ public class JobTests : GameTest
 		Do ("release gas", "frames 1");
 		Assert.False (Get<ParticleSystem> ("Exhaust").isPlaying);
 		Assert.Equal (spin * 0.96f, back.angularVelocity, 3);
+		Car.transform.eulerAngles = new Vector3 (0, 0, 10);
+		Do ("frames 1");
+		float turn = Car.thisRigidBody.angularVelocity;
+		Car.transform.position += new Vector3 (100, 0, 0);
+		Car.thisRigidBody.angularVelocity = 0;
+		Do ("frames 1");
+		Assert.Equal (turn, Car.thisRigidBody.angularVelocity, 4);
 	}
 
 	[Fact]
@@ -206,6 +213,14 @@ public class JobTests : GameTest
 		Assert.Equal (point.x, drag.GetChild (0).position.x, 4);
 		Assert.Equal (point.y, drag.GetChild (0).position.y, 4);
 		Assert.Equal (2 * Mathf.Sin (0.04f), swing.GetChild (0).GetComponent<Rigidbody2D> ().velocity.x, 4);
+		GameObject held = new GameObject ("HeldRope");
+		Rope rope = held.AddComponent<Rope> ();
+		held.AddComponent<DragRopeWithMouse> ().rope = rope;
+		held.AddComponent<RopeSlefMovementControl> ().rope = rope;
+		point = Camera.main.ScreenToWorldPoint (Input.mousePosition);
+		Do ("frames 1");
+		Assert.Equal (point.x, held.transform.GetChild (0).position.x, 4);
+		Assert.Equal (2 * Mathf.Sin (0.02f), held.transform.GetChild (0).GetComponent<Rigidbody2D> ().velocity.x, 4);
 	}
 
 	[Fact]

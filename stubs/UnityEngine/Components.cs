@@ -28,7 +28,14 @@ namespace UnityEngine
 			velocity = new Vector2 (velocity.x + force.x * scale, velocity.y + force.y * scale);
 		}
 
-		public void AddForceAtPosition (Vector2 force, Vector2 position, ForceMode2D mode = ForceMode2D.Force) { AddForce (force, mode); }
+		// A force away from the centre of mass also turns the body, taking its mass as its inertia.
+		public void AddForceAtPosition (Vector2 force, Vector2 position, ForceMode2D mode = ForceMode2D.Force)
+		{
+			AddForce (force, mode);
+			Vector3 arm = (Vector3) position - transform.position - centerOfMass;
+			AddTorque (arm.x * force.y - arm.y * force.x, mode);
+		}
+
 		public void AddTorque (float torque, ForceMode2D mode = ForceMode2D.Force) { angularVelocity += torque * Scale (mode); }
 		public void MovePosition (Vector2 position) { transform.position = new Vector3 (position.x, position.y, transform.position.z); }
 
@@ -137,10 +144,10 @@ namespace UnityEngine
 			}
 		}
 
-		public Vector3 WorldToViewportPoint (Vector3 point)
+		public Vector3 WorldToScreenPoint (Vector3 point)
 		{
 			Vector3 c = transform.position;
-			return new Vector3 ((point.x - c.x) / (10 * aspect) + 0.5f, (point.y - c.y) / 10 + 0.5f, point.z - c.z);
+			return new Vector3 (((point.x - c.x) / 10 + aspect / 2) * 1080, ((point.y - c.y) / 10 + 0.5f) * 1080, point.z - c.z);
 		}
 
 		public Vector3 ScreenToWorldPoint (Vector3 point)

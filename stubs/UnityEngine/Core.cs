@@ -169,6 +169,7 @@ namespace UnityEngine
 			return default (T);
 		}
 
+		public static GameObject Find (string name) { return Host.objects.FirstOrDefault (g => g.name == name && g.activeInHierarchy); }
 		public static GameObject FindGameObjectWithTag (string tag) { return FindGameObjectsWithTag (tag).FirstOrDefault (); }
 
 		public static GameObject[] FindGameObjectsWithTag (string tag)
@@ -240,6 +241,9 @@ namespace UnityEngine
 		}
 
 		public void Translate (Vector3 translation) { localPosition += translation; }
+
+		// Children are placed without rotation or scale, and so is a local point.
+		public Vector3 TransformPoint (Vector3 point) { return position + point; }
 	}
 
 	public class RectTransform : Transform
