@@ -2,13 +2,13 @@ using UnityEngine;
 
 public class FXSound : MonoBehaviour {
 
-	bool flag = false;
+	bool played = false;
 
 
 	void OnTriggerEnter2D (Collider2D other){
 		// Plays the clip once per scene load.
-		if (!flag && other.tag == "Player") {
-			flag = true;
+		if (!played && other.tag == "Player") {
+			played = true;
 			GetComponent<AudioSource> ().Play ();
 		}
 	}

@@ -4,7 +4,7 @@ using System.Collections;
 public class Lantern : MonoBehaviour {
 
 	public ParticleSystem particleEffect;
-	bool flag = false;
+	bool isPlaying = false;
 
 	void Start(){
 		if(particleEffect != null){
@@ -15,17 +15,17 @@ public class Lantern : MonoBehaviour {
 	IEnumerator stopParticles(){
 		yield return new WaitForSeconds (2f);
 		particleEffect.Stop ();
-		flag = false;
+		isPlaying = false;
 	}
 
 	void OnCollisionEnter2D(Collision2D other){
 		if (other.gameObject.tag == "PlayerBody" || other.gameObject.tag == "Wheel") {
-			// The flag blocks replays until the coroutine stops the particles two seconds later.
-			if (!flag && particleEffect != null) {
+			// isPlaying blocks replays until the coroutine stops the particles two seconds later.
+			if (!isPlaying && particleEffect != null) {
 				particleEffect.Play ();
 				GetComponent<AudioSource> ().Play ();
 				StartCoroutine (stopParticles ());
-				flag = true;
+				isPlaying = true;
 			}
 		}
 	}

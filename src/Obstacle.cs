@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class Obstacle : MonoBehaviour {
 
-	bool flag = false;
+	bool hit = false;
 	CarController carController;
 	AudioSource audioSource;
 
@@ -16,16 +16,16 @@ public class Obstacle : MonoBehaviour {
 		if (other.gameObject.tag == "PlayerBody" || other. gameObject.tag == "Wheel") {
 			// Obstacles without their own AudioSource play the shared obstacle sound; either path
 			// reacts only once.
-			if (!flag && audioSource == null) {
-				flag = true;
+			if (!hit && audioSource == null) {
+				hit = true;
 				SoundManager.instance.PlayObstacleSound ();
 				StartCoroutine (carController.ChangeSpriteHit ());
 				return;
 			}
 		}
 		if (other.gameObject.tag == "PlayerBody" || other.gameObject.tag == "Wheel") {
-			if (!flag && audioSource != null) {
-				flag = true;
+			if (!hit && audioSource != null) {
+				hit = true;
 				audioSource.Play ();
 				StartCoroutine (carController.ChangeSpriteHit ());
 			}
