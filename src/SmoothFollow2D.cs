@@ -11,7 +11,7 @@ public class SmoothFollow2D : MonoBehaviour
 	private float lastCameraY;
 	private float cameraSpeed = 4.0f;
 	private float moveAhead = 11.0f;
-	private float zoomFacor = 0.6f;
+	private float zoomFactor = 0.6f;
 	private float minZoom = 18;
 	
 	// Use this for initialization
@@ -21,7 +21,7 @@ public class SmoothFollow2D : MonoBehaviour
 		targetBody = target.GetComponent<Rigidbody2D>();
 		
 		// Starts at z = -18 * 0.6 = -10.8, the closest zoom allowed.
-		transform.position = new Vector3(target.position.x, target.position.y - 4, -minZoom * zoomFacor); 
+		transform.position = new Vector3(target.position.x, target.position.y - 4, -minZoom * zoomFactor); 
 		
 		// Narrower screens (aspect below 1.4) use less look-ahead and a farther minimum zoom of
 		// -12.
@@ -29,7 +29,7 @@ public class SmoothFollow2D : MonoBehaviour
 		{
 			moveAhead = 8;
 			minZoom = 20;
-			zoomFacor = 0.6f;
+			zoomFactor = 0.6f;
 		}
 	}
 	
@@ -47,17 +47,17 @@ public class SmoothFollow2D : MonoBehaviour
 		{
 			// A magnitude is never negative, so this branch always runs: the target z is the more
 			// distant of -speed and the minimum zoom.
-			targetSpeed = Mathf.Min (-targetSpeed, -minZoom * zoomFacor);
+			targetSpeed = Mathf.Min (-targetSpeed, -minZoom * zoomFactor);
 		} 
 		else
 		{
-			targetSpeed = Mathf.Min (targetBody.velocity.magnitude, -minZoom * zoomFacor);
+			targetSpeed = Mathf.Min (targetBody.velocity.magnitude, -minZoom * zoomFactor);
 		}
 
-		// 2. Lerp the Z position of the camera smoothly with the calcuted target speed
-		float z = Mathf.Lerp(transform.position.z, Mathf.Max ((-30 * zoomFacor), Mathf.Min(-minZoom * zoomFacor, targetSpeed)), (Time.deltaTime * cameraSpeed));
+		// Lerp the Z position of the camera smoothly with the calculated target speed
+		float z = Mathf.Lerp(transform.position.z, Mathf.Max ((-30 * zoomFactor), Mathf.Min(-minZoom * zoomFactor, targetSpeed)), (Time.deltaTime * cameraSpeed));
 		
-		//3. set the position of the camera on x, y, z;
-		transform.position = Vector3.Lerp(transform.position, new Vector3(target.position.x + (moveAhead * zoomFacor), target.position.y, z), Time.deltaTime * 10);
+		// Set the position of the camera on x, y, z.
+		transform.position = Vector3.Lerp(transform.position, new Vector3(target.position.x + (moveAhead * zoomFactor), target.position.y, z), Time.deltaTime * 10);
 	}
 }
