@@ -36,7 +36,7 @@ public class CarController : MonoBehaviour
 	public Rigidbody2D thisRigidBody;
 	private float jumpCooldown = 1f;
 
-	[TooltipAttribute("0 - acceleration, 1 - jump, 2 - normal, 3 - speed")]
+	[Tooltip("0 - acceleration, 1 - jump, 2 - normal, 3 - speed")]
 	public Sprite[] carSprites;
 	private SpriteRenderer thisSpriteRenderer;
 
@@ -60,7 +60,7 @@ public class CarController : MonoBehaviour
 	[HideInInspector]
 	public bool isEnabled = true;
 
-	float HoriTemp;
+	float horizontalInput;
 
 	public float Multiplyer = 3;
 	public float minP = 1;
@@ -69,7 +69,6 @@ public class CarController : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-		string carname = this.gameObject.name;
 		thisSpriteRenderer = GetComponentInChildren<SpriteRenderer>();
 		thisRigidBody = GetComponent<Rigidbody2D>();
 		// Mass centre comes from a child transform; FixedUpdate shifts it from this same base
@@ -102,7 +101,7 @@ public class CarController : MonoBehaviour
 			jumpCooldown = 1f;
 			CarJump();
 		}
-		if (Input.GetAxis ("Horizontal") != 0 || HoriTemp != 0) {
+		if (Input.GetAxis ("Horizontal") != 0 || horizontalInput != 0) {
 			accelerationSpeed = Mathf.Lerp (accelerationSpeed, maxAccelerationSpeed, Time.deltaTime);
 		} 
 		// eulerAngles.z is 0 to 360; mapped to -180..180 so tilt sign follows direction, e.g. 350
@@ -135,10 +134,10 @@ public class CarController : MonoBehaviour
 			}
 		}
 		// Downward motion counts as forward speed too, so vx grows on descents as well as climbs.
-		vx = thisRigidBody.velocity.x + ((!(thisRigidBody.velocity.y > 0)) ? -thisRigidBody.velocity.y : Mathf.Abs(thisRigidBody.velocity.y));
+		vx = thisRigidBody.velocity.x + Mathf.Abs(thisRigidBody.velocity.y);
 		angVelFront = Mathf.Abs(frontMotorWheelRigidBody.angularVelocity);
 		angVelBack = Mathf.Abs(backMotorWheelRigidBody.angularVelocity);
-		if(Input.GetAxis("Horizontal") > 0 || HoriTemp > 0) {
+		if(Input.GetAxis("Horizontal") > 0 || horizontalInput > 0) {
 			currentDirection = 1;
 			// Changing direction resets the ramped acceleration back to the starting value.
 			if(previousDirection != currentDirection) {
@@ -152,7 +151,7 @@ public class CarController : MonoBehaviour
 				frontMotorWheelRigidBody.AddTorque(-accelerationSpeed, ForceMode2D.Impulse);
 				backMotorWheelRigidBody.AddTorque(-accelerationSpeed, ForceMode2D.Impulse);
 			}
-		} else if(Input.GetAxis("Horizontal") < 0 || HoriTemp < 0) {
+		} else if(Input.GetAxis("Horizontal") < 0 || horizontalInput < 0) {
 			currentDirection = -1;
 			if(previousDirection != currentDirection) {
 				accelerationSpeed = baseAcceleration;
@@ -173,16 +172,16 @@ public class CarController : MonoBehaviour
 			EngineSoundNoPitch();
 		}
 
-		// On desktop the keyboard axis is copied into HoriTemp after the input checks, so it lags
-		// one step.
+		// On desktop the keyboard axis is copied into horizontalInput after the input checks, so it
+		// lags one step.
 		if(!isMobile) {
-			HoriTemp = Input.GetAxis("Horizontal");
+			horizontalInput = Input.GetAxis("Horizontal");
 		}
     }
 
 	void LateUpdate() {
 		speed = this.GetComponent<Rigidbody2D>().velocity.magnitude;
-		if(Input.GetAxis("Horizontal") < 0 || HoriTemp < 0) {
+		if(Input.GetAxis("Horizontal") < 0 || horizontalInput < 0) {
 			// Speed is a magnitude, so it is negated while braking or reversing to carry
 			// direction.
 			speed = -speed;
@@ -203,7 +202,7 @@ public class CarController : MonoBehaviour
 	}
 
 	public void Acceleration() {
-		HoriTemp = 1;
+		horizontalInput = 1;
 		if(particleEffect != null) {
 			particleEffect.Play();
 		}
@@ -213,14 +212,14 @@ public class CarController : MonoBehaviour
 	}
 
 	public void Brake() {
-		HoriTemp = -1;
+		horizontalInput = -1;
 		if(!carAudioSource.isPlaying) {
 			carAudioSource.Play();
 		}
 	}
 
 	public void GasBrakeRelease() {
-		HoriTemp = 0;
+		horizontalInput = 0;
 		if(particleEffect != null) {
 			particleEffect.Stop();
 		}
