@@ -28,14 +28,13 @@ public class CoinManager : MonoBehaviour
         GameObject coinUI = Instantiate(Resources.Load("Coins/" + tag + "UI")) as GameObject;
         coinUI.transform.SetParent(canvas.transform, false);
         coinUI.transform.position = screenPos;
-        Vector3 v = new Vector3(0.5f, 0.5f, 1);
         if(SoundManager.instance != null) {
             SoundManager.instance.PlayCoinSound();
         }
         // The count only rises when the flight finishes, so a coin whose tween is killed early is
         // never counted.
         coinUI.transform.DOMove(coinCollector.position, .7f).SetEase(Ease.OutExpo).OnComplete(() => UpdateCoinCount(coinUI));
-        coinUI.transform.DOScale(v, .7f);
+        coinUI.transform.DOScale(new Vector3(0.5f, 0.5f, 1), .7f);
         // Fades out after 0.3 s over 0.3 s, so the coin is invisible before it lands at 0.7 s.
         coinUI.GetComponent<Image>().DOColor(new Color(1, 1, 1, 0), .3f).SetDelay(0.3f).SetEase(Ease.OutExpo);
     }
@@ -52,9 +51,8 @@ public class CoinManager : MonoBehaviour
     /// Each call adds one coin and saves the total at once, then removes the flying UI coin.
     /// </summary>
     public void UpdateCoinCount(GameObject coinUI) {
-        int counter = 1;
-        coinsCollected += counter;
-        numberOfCoins += counter;
+        coinsCollected++;
+        numberOfCoins++;
         coinCount.text = string.Empty + numberOfCoins;
         PlayerPrefs.SetInt("CoinCount", numberOfCoins);
         Destroy(coinUI);

@@ -40,8 +40,7 @@ public class PanelCompletedManager : MonoBehaviour {
 		timeFinish = finishTime;
 		StartCoroutine (AnimateStars (1));
 		
-		int minutesText = finishTime / 60;
-		string minutes = minutesText.ToString();
+		string minutes = (finishTime / 60).ToString();
 		string seconds = (finishTime%60).ToString("00");
 		timeText.text = string.Format("Your Time: {0}:{1}\n3 Stars at 0:{2}", minutes, seconds, threeStarsTime);
 		coinsText.text = "x " + coins;
@@ -53,8 +52,7 @@ public class PanelCompletedManager : MonoBehaviour {
 		timeFinish = finishTime;
 		StartCoroutine (AnimateStars (2));
 		
-		int minutesText = finishTime / 60;
-		string minutes = minutesText.ToString();
+		string minutes = (finishTime / 60).ToString();
 		string seconds = (finishTime%60).ToString("00");
 		timeText.text = string.Format("Your Time: {0}:{1}\n3 Stars at 0:{2}", minutes, seconds, threeStarsTime);
 		coinsText.text = "x " + coins;
@@ -67,8 +65,7 @@ public class PanelCompletedManager : MonoBehaviour {
 		timeFinish = finishTime;
 		StartCoroutine (AnimateStars (3));
 
-		int minutesText = finishTime / 60;
-		string minutes = minutesText.ToString();
+		string minutes = (finishTime / 60).ToString();
 		string seconds = (finishTime%60).ToString("00");
 		timeText.text = string.Format("Your Time: {0}:{1}\n3 Stars at 0:{2}", minutes, seconds, threeStarsTime);
 		coinsText.text = "x " + coins;

@@ -84,7 +84,6 @@ public class PauseButton : MonoBehaviour {
 				}
 				else
 				{
-					currentScene = SceneManager.GetActiveScene();
 					string sceneName = currentScene.name;
 					// Only the final character is read as a digit, so a name like "Level3" leads
 					// to "Level4". Replace swaps every match of the old digit in the name, not
